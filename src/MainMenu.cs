@@ -580,7 +580,7 @@ public class MainMenu : MonoBehaviour {
 		SFXVolumeButton.fontStyle = FontStyle.Normal;
 		SFXVolumeValue.fontStyle = FontStyle.Normal;
 		SFXVolumeButton.fontSize = 100;
-		SFXVolumeValue.fontSize = 115;
+		SFXVolumeValue.fontSize = 100;
 		ClearDataButton.fontStyle = FontStyle.Bold;
 		ClearDataButtonNo.fontStyle = FontStyle.Normal;
 		ClearDataButtonYes.fontStyle = FontStyle.Normal;
