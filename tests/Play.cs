@@ -23,10 +23,9 @@ public static class Play
 		return screen;
 	}
 
-	/// <summary>A new game, straight through the loading scene into a level with a character.</summary>
+	/// <summary>Straight through the loading scene into a level with a character, as stage select does.</summary>
 	public static void Level(int level, int player)
 	{
-		Game.Start(null);
 		SceneConnector.Instance.SelectedPlayer = player;
 		SceneConnector.levelToLoad = level;
 		Application.LoadLevel("Loading");
