@@ -56,7 +56,7 @@ public static class Game
 		}
 		else if (words[0] == "die")
 			game.GameOverMenu();
-		else if (words[0] == "set" && words.Length == 3 && typeof(GameManager).GetField(words[1]) != null && int.TryParse(words[2], out int count))
+		else if (words[0] == "set" && words.Length == 3 && typeof(GameManager).GetField(words[1])?.FieldType == typeof(int) && int.TryParse(words[2], out int count))
 			typeof(GameManager).GetField(words[1]).SetValue(game, count);
 		else if (words.Length == 1 && (words[0] == "Fire1" || words[0] == "Fire2"))
 			Input.PressButton(words[0]);
