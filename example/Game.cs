@@ -83,12 +83,13 @@ public static class Game
 			TextMesh text = obj.GetComponent<TextMesh>();
 			SpriteRenderer sprite = obj.GetComponent<SpriteRenderer>();
 			AudioSource audio = obj.GetComponent<AudioSource>();
+			bool camera = obj.GetComponent<CameraFollow>() != null;
 			string line;
 			if (text != null && text.text != "")
 				line = obj.name + ": \"" + Regex.Replace(text.text, "<[^>]*>", "") + "\"" + (text.fontStyle == FontStyle.Bold ? " bold " : " ") + text.fontSize;
 			else if (sprite != null && sprite.sprite != null)
 				line = obj.name + " [" + sprite.sprite.name + "]";
-			else if (obj.GetComponent<CameraFollow>() != null)
+			else if (camera)
 				line = obj.name + " view";
 			else
 			{
@@ -99,7 +100,7 @@ public static class Game
 			}
 			Transform place = obj.transform;
 			if (place.localScale.x != 1) line += " x" + Number(place.localScale.x);
-			if (place.position.x != 0 || place.position.y != 0 || line.EndsWith(" view"))
+			if (place.position.x != 0 || place.position.y != 0 || camera)
 				line += " at (" + Number(place.position.x) + ", " + Number(place.position.y) + ")";
 			Rigidbody2D body = obj.GetComponent<Rigidbody2D>();
 			if (body != null) line += " moving (" + Number(body.velocity.x) + ", " + Number(body.velocity.y) + ")";
