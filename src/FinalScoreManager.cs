@@ -232,8 +232,7 @@ public class FinalScoreManager : MonoBehaviour
 
 	/// <summary>
 	/// Sets the rank text from the total, using half-open bands such as 3000 to 4999 for E. A total
-	/// of 20000 or more matches no band, and RankText keeps whatever it showed before, which is
-	/// empty unless set elsewhere.
+	/// of 18000 or more is A++.
 	/// </summary>
 	void RankCalculator ()
 	{
@@ -251,7 +250,7 @@ public class FinalScoreManager : MonoBehaviour
 			RankText.text = "Rank: <color=red>A</color>";
 		} else if (TotalScoreInt < 18000) {
 			RankText.text = "Rank: <color=red>A+</color>";
-		} else if (TotalScoreInt < 20000) {
+		} else {
 			RankText.text = "Rank: <color=red>A++</color>";
 		}
 

@@ -63,13 +63,13 @@ public class FinalScoreTests
 	[InlineData(14000, "A")]
 	[InlineData(15000, "A+")]
 	[InlineData(19999, "A++")]
-	[InlineData(20000, null)]
+	[InlineData(20000, "A++")]
 	public void RankBands(int total, string rank)
 	{
 		Play.Start();
 		EndRound(6, 0, 0, 0, total);
 		Play.Run("wait 0.7", "JoystickButton0");
-		Assert.Equal(rank == null ? "" : "Rank: <color=red>" + rank + "</color>", Play.Shown("RankText"));
+		Assert.Equal("Rank: <color=red>" + rank + "</color>", Play.Shown("RankText"));
 	}
 
 	[Theory]
