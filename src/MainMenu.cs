@@ -332,6 +332,7 @@ public class MainMenu : MonoBehaviour {
 				onTitleMenu();
 				ButtonAction ();
 			} else if( CurrentMenuStatesRef == CurrentMenuStates.CharacterSelectState) {
+				CancelInvoke("onStageSelectMenu");
 				PlayerIsChoosen = false;
 				SoundMgr.onButtonSFX();
 				onTitleMenu();

@@ -140,6 +140,11 @@ namespace UnityEngine
 			timers.Add(new Timer { owner = owner, method = method, due = Time.time + time, rate = rate });
 		}
 
+		internal static void CancelTimers(MonoBehaviour owner, string method)
+		{
+			timers.RemoveAll(t => t.owner == owner && t.method == method);
+		}
+
 		internal static void StartRoutine(MonoBehaviour owner, string method, object value)
 		{
 			var routine = new Routine { owner = owner, method = method, body = (IEnumerator)Call(owner, method, value) };

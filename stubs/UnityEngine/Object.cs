@@ -152,6 +152,7 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time) { Engine.AddTimer(this, methodName, time, -1); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddTimer(this, methodName, time, repeatRate); }
+		public void CancelInvoke(string methodName) { Engine.CancelTimers(this, methodName); }
 		public void StartCoroutine(string methodName, object value = null) { Engine.StartRoutine(this, methodName, value); }
 		public void StopCoroutine(string methodName) { Engine.StopRoutines(this, methodName); }
 		public void StopAllCoroutines() { Engine.StopRoutines(this, null); }
