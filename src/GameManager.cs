@@ -15,7 +15,7 @@ public class GameManager : MonoBehaviour {
 	/// Cleared when a DpadControl coroutine starts and set again only once both vertical axes read
 	/// zero, so a held stick gives one menu step.
 	/// </summary>
-	private bool flag = true;
+	private bool padReleased = true;
 	/// <summary>
 	/// Seconds DpadControl waits before a pad step takes effect.
 	/// </summary>
@@ -510,17 +510,17 @@ public class GameManager : MonoBehaviour {
 	//Command List
 	private void PadControl(){
 		if(Input.GetAxis("dpadUp") == 0 && Input.GetAxis("Vertical") == 0){
-			flag = true;
+			padReleased = true;
 		}
 		
 		if(Input.GetAxis("dpadRight") == 1 || Input.GetAxis("Horizontal") == 1 || Input.GetKeyUp(KeyCode.RightArrow)){
-			if(flag){
+			if(padReleased){
 				StartCoroutine("DpadControl", "Right");
 			}
 		}
 		
 		if(Input.GetAxis("dpadRight") == -1 || Input.GetAxis("Horizontal") <= -0.5f || Input.GetKeyUp(KeyCode.LeftArrow)){
-			if(flag){
+			if(padReleased){
 				StartCoroutine("DpadControl", "Left");
 			}
 		}
@@ -528,13 +528,13 @@ public class GameManager : MonoBehaviour {
 		// Downward input is sent as "Up", which raises the menu index; upward input is sent as
 		// "Down".
 		if(Input.GetAxis("dpadUp") == -1 || Input.GetAxis("Vertical") <= -0.5f || Input.GetKeyUp(KeyCode.DownArrow)){
-			if(flag){
+			if(padReleased){
 				StartCoroutine("DpadControl", "Up");
 			}
 		}
 		
 		if(Input.GetAxis("dpadUp") == 1 || Input.GetAxis("Vertical") >= 0.5f || Input.GetKeyUp(KeyCode.UpArrow)){
-			if(flag){
+			if(padReleased){
 				StartCoroutine("DpadControl", "Down");
 			}
 		}
@@ -542,7 +542,7 @@ public class GameManager : MonoBehaviour {
 	
 	//This IEnumerator will delay the dpad input
 	IEnumerator DpadControl (string value){
-	    flag = false;
+	    padReleased = false;
 	    yield return new WaitForSeconds (padDelay);
 		
 		if(value == "Right"){

@@ -18,7 +18,7 @@ public class MainMenu : MonoBehaviour {
 	/// True when the menu may accept a new direction. It is cleared by DpadControl and set again
 	/// when all axes are centred.
 	/// </summary>
-	private bool flag = true;
+	private bool padReleased = true;
 	private SpriteRenderer L1SR;
 	private SpriteRenderer L2SR;
 	private SpriteRenderer L3SR;
@@ -1137,17 +1137,17 @@ public class MainMenu : MonoBehaviour {
 		//Joystick 1 Axis 7 --> +1 = up ; -1 = down
 		if ( Input.GetAxis("dpadRight") == 0 && Input.GetAxis("Horizontal") == 0 && Input.GetAxis("dpadUp") == 0 && Input.GetAxis("Vertical") == 0) {
 			// Re-arms input only when all four axes read exactly zero, so a stick resting slightly
-			// off centre keeps flag false.
-			flag = true;
+			// off centre keeps padReleased false.
+			padReleased = true;
 		}	
 		
 		if ( Input.GetAxis ("dpadRight") == 1 || Input.GetAxis("Horizontal") == 1 || Input.GetKeyUp(KeyCode.RightArrow))  {
-			if ( flag && CurrentMenuStatesRef == CurrentMenuStates.OptionsMenuState && (OptionsMenuButtonInt == 0 || OptionsMenuButtonInt == 1) ) {
+			if ( padReleased && CurrentMenuStatesRef == CurrentMenuStates.OptionsMenuState && (OptionsMenuButtonInt == 0 || OptionsMenuButtonInt == 1) ) {
 				// Volume rows use a 0.05 s delay so holding left or right sweeps the value
 				// quickly. All other navigation uses 0.27 s.
 				padDelay = 0.05f;
 				StartCoroutine("DpadControl", "Right");
-			} else if (Input.GetAxis ("dpadRight") == 1 || Input.GetAxis("Horizontal") == 1 || Input.GetKeyUp(KeyCode.RightArrow) && flag )  {
+			} else if (Input.GetAxis ("dpadRight") == 1 || Input.GetAxis("Horizontal") == 1 || Input.GetKeyUp(KeyCode.RightArrow) && padReleased )  {
 				padDelay = 0.27f;
 				StartCoroutine("DpadControl", "Right");
 			}
@@ -1155,11 +1155,11 @@ public class MainMenu : MonoBehaviour {
 		}
 		
 		if ( Input.GetAxis ("dpadRight") == -1 || Input.GetAxis("Horizontal") <= -0.5f || Input.GetKeyUp(KeyCode.LeftArrow)) {
-			if ( flag && CurrentMenuStatesRef == CurrentMenuStates.OptionsMenuState && ( OptionsMenuButtonInt == 0 || OptionsMenuButtonInt == 1 ) ) {
+			if ( padReleased && CurrentMenuStatesRef == CurrentMenuStates.OptionsMenuState && ( OptionsMenuButtonInt == 0 || OptionsMenuButtonInt == 1 ) ) {
 				padDelay = 0.05f;
 				StartCoroutine("DpadControl", "Left");
 			}
-			else if (Input.GetAxis ("dpadRight") == -1 || Input.GetAxis("Horizontal") <= -0.5f || Input.GetKeyUp(KeyCode.LeftArrow) && flag )  {
+			else if (Input.GetAxis ("dpadRight") == -1 || Input.GetAxis("Horizontal") <= -0.5f || Input.GetKeyUp(KeyCode.LeftArrow) && padReleased )  {
 				padDelay = 0.27f;
 				StartCoroutine("DpadControl", "Left");
 			}
@@ -1168,13 +1168,13 @@ public class MainMenu : MonoBehaviour {
 		
 		// An up press on the pad (axis -1) or a stick pushed down past -0.5 goes to the "Up" step,
 		// which increments the index. The names follow the axis sign, not the screen direction.
-		if ( Input.GetAxis ("dpadUp") == -1 || Input.GetAxis("Vertical") <= -0.5f || Input.GetKeyUp(KeyCode.DownArrow) && flag )  {
+		if ( Input.GetAxis ("dpadUp") == -1 || Input.GetAxis("Vertical") <= -0.5f || Input.GetKeyUp(KeyCode.DownArrow) && padReleased )  {
 			padDelay = 0.27f;
 			
 			StartCoroutine("DpadControl", "Up");
 		}
 		
-		if ( Input.GetAxis ("dpadUp") == 1  || Input.GetAxis("Vertical") >= 0.5f || Input.GetKeyUp(KeyCode.UpArrow) && flag)  {
+		if ( Input.GetAxis ("dpadUp") == 1  || Input.GetAxis("Vertical") >= 0.5f || Input.GetKeyUp(KeyCode.UpArrow) && padReleased)  {
 			padDelay = 0.27f;
 			StartCoroutine("DpadControl", "Down");
 			
@@ -1184,13 +1184,13 @@ public class MainMenu : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Runs one delayed navigation step. Clearing flag first keeps the menu from acting again until
+	/// Runs one delayed navigation step. Clearing padReleased first keeps the menu from acting again until
 	/// every stick and d-pad axis has gone back to zero. The move itself happens only after
 	/// padDelay, so a held direction steps once per delay rather than once per frame.
 	/// </summary>
 	private IEnumerator DpadControl(string value) {
 		// forces the next line to be executed after a delay
-		flag = false;
+		padReleased = false;
 		yield return new WaitForSeconds(padDelay);
 		
 		if (value == "Right") {
