@@ -54,7 +54,7 @@ public class GameManager : MonoBehaviour {
 	
 	//Game Objects
 	private GameObject[] ChestSpawner;
-	private GameObject[] BombSpwawner;
+	private GameObject[] BombSpawner;
 	private GameObject PlayerSpawner;
 	
 	private GameObject PauseMenu;
@@ -95,8 +95,8 @@ public class GameManager : MonoBehaviour {
 	private float TimerFloat;
 	private float EllapsedTime;
 	
-	private bool chestIsSpawend;
-	private bool bombIsSpawend;
+	private bool chestIsSpawned;
+	private bool bombIsSpawned;
 	
 	//Final Score Manager
 	private FinalScoreManager FSM;
@@ -140,7 +140,7 @@ public class GameManager : MonoBehaviour {
 		
 		//Bomb
 		BombsValueText		= GameObject.Find("BombValueText").GetComponent<TextMesh>();
-		BombSpwawner 		= GameObject.FindGameObjectsWithTag("BombSpawner");
+		BombSpawner 		= GameObject.FindGameObjectsWithTag("BombSpawner");
 	}
 	
 	void Start () {
@@ -180,15 +180,15 @@ public class GameManager : MonoBehaviour {
 			TimerText.text = "Time: " + Mathf.RoundToInt(EllapsedTime).ToString();
 			
 			//Spawn Chests:
-			if(ChestSpwanCount == 0 && !chestIsSpawend){
+			if(ChestSpwanCount == 0 && !chestIsSpawned){
 				
-				chestIsSpawend = true;
+				chestIsSpawned = true;
 				Invoke("SpawnChest", 2);
 			}
 			
 			//Spawn Bombs:
-			if(BombSpwanCount == 0 && !bombIsSpawend){
-				bombIsSpawend = true;
+			if(BombSpwanCount == 0 && !bombIsSpawned){
+				bombIsSpawned = true;
 				// The int overload of Random.Range excludes the maximum, so the delay is a whole
 				// 10 to 19 seconds.
 				Invoke("SpawnBomb", UnityEngine.Random.Range(10,20));
@@ -308,17 +308,17 @@ public class GameManager : MonoBehaviour {
 		
 		Instantiate(ChestPrefab, new Vector3(ChestSpawner[SpawnerSelector].transform.position.x, ChestSpawner[SpawnerSelector].transform.position.y, 0), transform.rotation);
 		// Allows Update to schedule the next chest once the count is back at zero.
-		chestIsSpawend = false;
+		chestIsSpawned = false;
 		
 	}
 	
 	void SpawnBomb(){
 		BombSpwanCount++;
 		
-		int SpawnerSelector = UnityEngine.Random.Range(0,BombSpwawner.Length);
+		int SpawnerSelector = UnityEngine.Random.Range(0,BombSpawner.Length);
 		
-		Instantiate(BombPrefab, new Vector3(BombSpwawner[SpawnerSelector].transform.position.x, BombSpwawner[SpawnerSelector].transform.position.y, 0), transform.rotation);
-		bombIsSpawend = false;
+		Instantiate(BombPrefab, new Vector3(BombSpawner[SpawnerSelector].transform.position.x, BombSpawner[SpawnerSelector].transform.position.y, 0), transform.rotation);
+		bombIsSpawned = false;
 		
 	}
 	
