@@ -273,9 +273,9 @@ public class GameManager : MonoBehaviour {
 		FollowPlayer healthDisplay;
 		FollowPlayer slomoDisplay;
 		
-		Score Score;
+		Score score;
 		
-		Score = GameObject.Find("Score").GetComponent<Score>();
+		score = GameObject.Find("Score").GetComponent<Score>();
 		
 		mainCamera = GameObject.Find("mainCamera").GetComponent<CameraFollow>();
 		
@@ -284,18 +284,18 @@ public class GameManager : MonoBehaviour {
 		
 		// SelectedPlayer must be a valid index into PlayerPrefabs; z is forced to 0 for the 2D
 		// plane.
-		GameObject SpawnerPlayer = Instantiate(PlayerPrefabs[SelectedPlayer], new Vector3(PlayerSpawner.transform.position.x, PlayerSpawner.transform.position.y, 0), transform.rotation) as GameObject;
+		GameObject SpawnedPlayer = Instantiate(PlayerPrefabs[SelectedPlayer], new Vector3(PlayerSpawner.transform.position.x, PlayerSpawner.transform.position.y, 0), transform.rotation) as GameObject;
 		PlayerControlRef = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerControl>();
 		
-		healthDisplay.player = SpawnerPlayer.transform;
+		healthDisplay.player = SpawnedPlayer.transform;
 		// The slow-motion display is only enabled and attached for characters that can use it.
 		if(PlayerControlRef.playerCanSloMo){
 			slomoDisplay.enabled = true;
-			slomoDisplay.player = SpawnerPlayer.transform;
+			slomoDisplay.player = SpawnedPlayer.transform;
 		}
-		mainCamera.player = SpawnerPlayer.transform;
+		mainCamera.player = SpawnedPlayer.transform;
 		
-		Score.playerControl = SpawnerPlayer.GetComponent<PlayerControl>();
+		score.playerControl = SpawnedPlayer.GetComponent<PlayerControl>();
 	}
 	
 	void SpawnChest(){
