@@ -88,8 +88,6 @@ public class FinalScoreManager : MonoBehaviour
 
 		FinalScoreOkButton.SetActive (false);
 
-		FinalScoreOkButton.SetActive (false);
-
 		RankText.text = string.Empty;
 
 		// All bonus fields are still zero here, so every line shows 0 until counting starts.
@@ -118,7 +116,7 @@ public class FinalScoreManager : MonoBehaviour
 			KillScoreInt = (Mathf.RoundToInt (Kills * 3.3f));
 			ChestScoreInt = (Mathf.RoundToInt (Chests * 10.8f));
 			ScoreScoresInt = Mathf.RoundToInt (Scores);
-			TotalScoreInt = (Mathf.RoundToInt (TimeBonusInt + KillScoreInt + ChestScoreInt + ScoreScoresInt));
+			TotalScoreInt = TimeBonusInt + KillScoreInt + ChestScoreInt + ScoreScoresInt;
 			TimebonusPointsText.fontStyle = FontStyle.Normal;
 			KillsScorePointsText.fontStyle = FontStyle.Normal;
 			ChestsScorePointsText.fontStyle = FontStyle.Normal;
@@ -223,7 +221,7 @@ public class FinalScoreManager : MonoBehaviour
 
 
 		// The sum uses the bonus fields as they stand once their own count-ups have finished.
-		Totalscores = Mathf.RoundToInt (TimeBonusInt + KillScoreInt + ChestScoreInt + ScoreScoresInt);
+		Totalscores = TimeBonusInt + KillScoreInt + ChestScoreInt + ScoreScoresInt;
 		StartCoroutine ("CountToTotalScore", Totalscores);
 		TotalScorePointsText.fontStyle = FontStyle.Bold;
 		ScoreScorePointsText.fontStyle = FontStyle.Normal;
@@ -586,7 +584,7 @@ public class FinalScoreManager : MonoBehaviour
 			float progress = timer / duration;
 			// Casting to int truncates toward zero, so shown values lag by up to one until the
 			// last assignment.
-			TimeBonusInt = (int)(Mathf.Lerp ((float)start, (float)target, progress));
+			TimeBonusInt = (int)(Mathf.Lerp (start, target, progress));
 			yield return null;
 
 			timer += Time.deltaTime;
@@ -611,7 +609,7 @@ public class FinalScoreManager : MonoBehaviour
 		while (timer < duration)
 		{
 			float progress = timer / duration;
-			KillScoreInt = (int)(Mathf.Lerp((float)start, (float)target, progress));
+			KillScoreInt = (int)(Mathf.Lerp(start, target, progress));
 			yield return null;
 			
 			timer += Time.deltaTime;
@@ -636,7 +634,7 @@ public class FinalScoreManager : MonoBehaviour
 		while (timer < duration)
 		{
 			float progress = timer / duration;
-			ChestScoreInt = (int)(Mathf.Lerp((float)start, (float)target, progress));
+			ChestScoreInt = (int)(Mathf.Lerp(start, target, progress));
 			yield return null;
 			
 			timer += Time.deltaTime;
@@ -660,7 +658,7 @@ public class FinalScoreManager : MonoBehaviour
 		while (timer < duration)
 		{
 			float progress = timer / duration;
-			ScoreScoresInt = (int)(Mathf.Lerp((float)start, (float)target, progress));
+			ScoreScoresInt = (int)(Mathf.Lerp(start, target, progress));
 			yield return null;
 			
 			timer += Time.deltaTime;
@@ -687,7 +685,7 @@ public class FinalScoreManager : MonoBehaviour
 		while (timer < duration)
 		{
 			float progress = timer / duration;
-			TotalScoreInt = (int)(Mathf.Lerp((float)start, (float)target, progress));
+			TotalScoreInt = (int)(Mathf.Lerp(start, target, progress));
 			yield return null;
 			
 			timer += Time.deltaTime;
