@@ -283,11 +283,10 @@ public class MainMenu : MonoBehaviour {
 				// character is locked.
 				if(playerSelected != 0 && PlayerIsChoosen == false) {
 					PlayerIsChoosen = true;
-					float delay = SoundMgr.delay;
 					SoundMgr.onCharacterSelectSFX();
 					// Waits SoundMgr.delay seconds so the character-select sound can play before
 					// the screen switches.
-					Invoke("onStageSelectMenu", delay);
+					Invoke("onStageSelectMenu", SoundMgr.delay);
 					ButtonAction ();
 				}
 			} else if ( CurrentMenuStatesRef == CurrentMenuStates.StageSelectState ) {
