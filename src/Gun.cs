@@ -34,7 +34,7 @@ public class Gun : MonoBehaviour
 			if(playerCtrl.facingRight)
 			{
 				// Create a new rocket, an instance of the rocket prefab at the current position with no rotation.
-				Rigidbody2D bullet = Instantiate(rocket, transform.position, Quaternion.Euler(new Vector3(0,0,0))) as Rigidbody2D;
+				Rigidbody2D bullet = Instantiate(rocket, transform.position, Quaternion.identity) as Rigidbody2D;
 				
 				// Set the rocket's velocity to rocketSpeed in the x axis and 0 in the y axis.
 				bullet.velocity = new Vector2(speed, 0);
